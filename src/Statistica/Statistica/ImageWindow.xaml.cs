@@ -23,7 +23,7 @@ namespace Statistica
         // 显示图像
         public void DispImage(Mat image)
         {
-            picture.Image = new System.Drawing.Bitmap(image.ToMemoryStream());
+            picture.Image = new System.Drawing.Bitmap(image.ToMemoryStream(".bmp"));
         }
 
         // 清除图像

@@ -18,16 +18,16 @@ namespace Statistica
             foreach (string file in Directory.GetFiles(Path).Where(f => types.Contains(System.IO.Path.GetExtension(f).ToLowerInvariant())).OrderBy(f => f))
             {
                 string id = System.IO.Path.GetFileNameWithoutExtension(file).Split('_')[0];
-                if (!producenums.ContainsKey(id))
+                if (!producenums.TryGetValue(id, out Product product))
                 {
-                    producenums[id] = new Product { CreateTime = File.GetLastWriteTime(file).ToString("yyyy-MM-dd-HH:mm", CultureInfo.InvariantCulture) };
-                    selectedIDs.Add(new ProdectNum { Index = selectedIDs.Count + 1, ID = id, Time = producenums[id].CreateTime });
+                    product = producenums[id] = new Product { CreateTime = File.GetLastWriteTime(file).ToString("yyyy-MM-dd-HH:mm", CultureInfo.InvariantCulture) };
+                    selectedIDs.Add(new ProdectNum { Index = selectedIDs.Count + 1, ID = id, Time = product.CreateTime });
                 }
                 else
                 {
-                    producenums[id].Mark.Add(false); // Mark 每张图片一项，第一项已在 Product 中
+                    product.Mark.Add(false); // Mark 每张图片一项，第一项已在 Product 中
                 }
-                producenums[id].Products.Add(file);
+                product.Products.Add(file);
             }
         }
     }

@@ -47,8 +47,7 @@ namespace Statistica
 
         private void Window__TypeClick(object sender, MouseClickedEventArgs e)
         {
-            int type = e.ID;
-            switch (type)
+            switch (e.ID)
             {
                 case 1:
                     if (window1.Code != "")
@@ -157,20 +156,19 @@ namespace Statistica
         //双击放大显示
         private void ImageWindows_MouseDoubleClick(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            var parentGrid = ImageGrid;
             int window = (int)sender;
             if (!isExpanded)
             {
                 // 放大被双击的窗口
-                foreach (UIElement child in parentGrid.Children)
+                foreach (UIElement child in ImageGrid.Children)
                 {
                     child.Visibility = Visibility.Collapsed;
                 }
                 switch (window)
                 {
                     case 1:
-                        Grid.SetRowSpan(window1, parentGrid.RowDefinitions.Count);
-                        Grid.SetColumnSpan(window1, parentGrid.ColumnDefinitions.Count);
+                        Grid.SetRowSpan(window1, ImageGrid.RowDefinitions.Count);
+                        Grid.SetColumnSpan(window1, ImageGrid.ColumnDefinitions.Count);
                         window1.Visibility = Visibility.Visible;
                         Old_Row = Grid.GetRow(window1);
                         Old_Col = Grid.GetColumn(window1);
@@ -179,8 +177,8 @@ namespace Statistica
                         isExpanded = true;
                         break;
                     case 2:
-                        Grid.SetRowSpan(window2, parentGrid.RowDefinitions.Count);
-                        Grid.SetColumnSpan(window2, parentGrid.ColumnDefinitions.Count);
+                        Grid.SetRowSpan(window2, ImageGrid.RowDefinitions.Count);
+                        Grid.SetColumnSpan(window2, ImageGrid.ColumnDefinitions.Count);
                         window2.Visibility = Visibility.Visible;
                         Old_Row = Grid.GetRow(window2);
                         Old_Col = Grid.GetColumn(window2);
@@ -189,8 +187,8 @@ namespace Statistica
                         isExpanded = true;
                         break;
                     case 3:
-                        Grid.SetRowSpan(window3, parentGrid.RowDefinitions.Count);
-                        Grid.SetColumnSpan(window3, parentGrid.ColumnDefinitions.Count);
+                        Grid.SetRowSpan(window3, ImageGrid.RowDefinitions.Count);
+                        Grid.SetColumnSpan(window3, ImageGrid.ColumnDefinitions.Count);
                         window3.Visibility = Visibility.Visible;
                         Old_Row = Grid.GetRow(window3);
                         Old_Col = Grid.GetColumn(window3);
@@ -199,8 +197,8 @@ namespace Statistica
                         isExpanded = true;
                         break;
                     case 4:
-                        Grid.SetRowSpan(window4, parentGrid.RowDefinitions.Count);
-                        Grid.SetColumnSpan(window4, parentGrid.ColumnDefinitions.Count);
+                        Grid.SetRowSpan(window4, ImageGrid.RowDefinitions.Count);
+                        Grid.SetColumnSpan(window4, ImageGrid.ColumnDefinitions.Count);
                         window4.Visibility = Visibility.Visible;
                         Old_Row = Grid.GetRow(window4);
                         Old_Col = Grid.GetColumn(window4);
@@ -209,8 +207,8 @@ namespace Statistica
                         isExpanded = true;
                         break;
                     case 5:
-                        Grid.SetRowSpan(window5, parentGrid.RowDefinitions.Count);
-                        Grid.SetColumnSpan(window5, parentGrid.ColumnDefinitions.Count);
+                        Grid.SetRowSpan(window5, ImageGrid.RowDefinitions.Count);
+                        Grid.SetColumnSpan(window5, ImageGrid.ColumnDefinitions.Count);
                         window5.Visibility = Visibility.Visible;
                         Old_Row = Grid.GetRow(window5);
                         Old_Col = Grid.GetColumn(window5);
@@ -220,8 +218,8 @@ namespace Statistica
                         break;
                     case 6:
 
-                        Grid.SetRowSpan(window6, parentGrid.RowDefinitions.Count);
-                        Grid.SetColumnSpan(window6, parentGrid.ColumnDefinitions.Count);
+                        Grid.SetRowSpan(window6, ImageGrid.RowDefinitions.Count);
+                        Grid.SetColumnSpan(window6, ImageGrid.ColumnDefinitions.Count);
                         window6.Visibility = Visibility.Visible;
                         Old_Row = Grid.GetRow(window6);
                         Old_Col = Grid.GetColumn(window6);
@@ -264,7 +262,7 @@ namespace Statistica
 
                 }
 
-                foreach (UIElement child in parentGrid.Children)
+                foreach (UIElement child in ImageGrid.Children)
                 {
                     child.Visibility = Visibility.Visible;
                     Grid.SetRowSpan(child, 1);
@@ -456,17 +454,16 @@ namespace Statistica
 
         private void Window_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            var dataGrid = dataGrid2;
-            if (dataGrid == null || dataGrid.Items.Count == 0) return;
+            if (dataGrid2 == null || dataGrid2.Items.Count == 0) return;
 
-            int currentIndex = dataGrid.SelectedIndex;
+            int currentIndex = dataGrid2.SelectedIndex;
 
             if (e.Key == Key.Down)
             {
-                if (currentIndex < dataGrid.Items.Count - 1)
+                if (currentIndex < dataGrid2.Items.Count - 1)
                 {
-                    dataGrid.SelectedIndex = currentIndex + 1;
-                    dataGrid.ScrollIntoView(dataGrid.SelectedItem);
+                    dataGrid2.SelectedIndex = currentIndex + 1;
+                    dataGrid2.ScrollIntoView(dataGrid2.SelectedItem);
                 }
                 e.Handled = true; // 阻止其他控件处理相同的按键事件
             }
@@ -474,8 +471,8 @@ namespace Statistica
             {
                 if (currentIndex > 0)
                 {
-                    dataGrid.SelectedIndex = currentIndex - 1;
-                    dataGrid.ScrollIntoView(dataGrid.SelectedItem);
+                    dataGrid2.SelectedIndex = currentIndex - 1;
+                    dataGrid2.ScrollIntoView(dataGrid2.SelectedItem);
                 }
                 e.Handled = true; // 阻止其他控件处理相同的按键事件
             }
@@ -541,7 +538,6 @@ namespace Statistica
                                 // 循环遍历并复制文件
                                 foreach (var path in pathsToCopy)
                                 {
-                                    string fileName = Path.GetFileName(path);
                                     if (!string.IsNullOrWhiteSpace(path))
                                     {
                                         File.Copy(path, Path.Combine(savePath, Path.GetFileName(path)), true);

@@ -385,17 +385,17 @@ namespace Statistica
             if (selectedProdectNum != null)
             {
                 string selectedID = selectedProdectNum.ID;
-                var temp = producenums[selectedID].Products;
-                var temp2 = producenums[selectedID].Mark;
+                var images = producenums[selectedID].Products;
+                var marks = producenums[selectedID].Mark;
 
                 var loadTasks = new List<Task>();
 
-                if (temp.Count > 0 && window1 != null) loadTasks.Add(LoadImageAsync(window1, temp.ElementAtOrDefault(0), selectedID, temp2.ElementAtOrDefault(0)));
-                if (temp.Count > 1 && window2 != null) loadTasks.Add(LoadImageAsync(window2, temp.ElementAtOrDefault(1), selectedID, temp2.ElementAtOrDefault(1)));
-                if (temp.Count > 2 && window3 != null) loadTasks.Add(LoadImageAsync(window3, temp.ElementAtOrDefault(2), selectedID, temp2.ElementAtOrDefault(2)));
-                if (temp.Count > 3 && window4 != null) loadTasks.Add(LoadImageAsync(window4, temp.ElementAtOrDefault(3), selectedID, temp2.ElementAtOrDefault(3)));
-                if (temp.Count > 4 && window5 != null) loadTasks.Add(LoadImageAsync(window5, temp.ElementAtOrDefault(4), selectedID, temp2.ElementAtOrDefault(4)));
-                if (temp.Count > 5 && window6 != null) loadTasks.Add(LoadImageAsync(window6, temp.ElementAtOrDefault(5), selectedID, temp2.ElementAtOrDefault(5)));
+                if (images.Count > 0 && window1 != null) loadTasks.Add(LoadImageAsync(window1, images.ElementAtOrDefault(0), selectedID, marks.ElementAtOrDefault(0)));
+                if (images.Count > 1 && window2 != null) loadTasks.Add(LoadImageAsync(window2, images.ElementAtOrDefault(1), selectedID, marks.ElementAtOrDefault(1)));
+                if (images.Count > 2 && window3 != null) loadTasks.Add(LoadImageAsync(window3, images.ElementAtOrDefault(2), selectedID, marks.ElementAtOrDefault(2)));
+                if (images.Count > 3 && window4 != null) loadTasks.Add(LoadImageAsync(window4, images.ElementAtOrDefault(3), selectedID, marks.ElementAtOrDefault(3)));
+                if (images.Count > 4 && window5 != null) loadTasks.Add(LoadImageAsync(window5, images.ElementAtOrDefault(4), selectedID, marks.ElementAtOrDefault(4)));
+                if (images.Count > 5 && window6 != null) loadTasks.Add(LoadImageAsync(window6, images.ElementAtOrDefault(5), selectedID, marks.ElementAtOrDefault(5)));
                 await Task.WhenAll(loadTasks);
 
             }

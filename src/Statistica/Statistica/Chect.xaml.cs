@@ -560,15 +560,15 @@ namespace Statistica
             try
             {
                 int num = int.Parse(SameNum.Text);
-                ObservableCollection<ProdectNum> MarkData = new ObservableCollection<ProdectNum>();
+                ObservableCollection<ProdectNum> CountData = new ObservableCollection<ProdectNum>();
                 foreach (var producenum in producenums)
                 {
                     if (producenum.Value.Products.Count >= num)
                     {
-                        MarkData.Add(new ProdectNum()
+                        CountData.Add(new ProdectNum()
                         {
                             ID = producenum.Key,
-                            Index = MarkData.Count() + 1,
+                            Index = CountData.Count() + 1,
 
                             Time = producenum.Value.CreateTime
 
@@ -576,8 +576,8 @@ namespace Statistica
                         });
                     }
                 }
-                dataGrid2.ItemsSource = MarkData;
-                IDCount.Content = "产品个数:  " + MarkData.Count.ToString();
+                dataGrid2.ItemsSource = CountData;
+                IDCount.Content = "产品个数:  " + CountData.Count.ToString();
 
 
 
